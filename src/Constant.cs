@@ -15,11 +15,11 @@ public class Constant : MonoBehaviour
     {
         get
         {
-            if (instance == null)
+            if ((object)instance == null)
             {
                 Debug.Log("Constant instance");
                 // Creating a MonoBehaviour with new leaves it unattached to any GameObject, so it
-                // only serves as a holder for these bridge calls.
+                // only serves as a holder for these bridge calls; Unity's == counts it as null.
                 instance = new Constant();
             }
             return instance;

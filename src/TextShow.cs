@@ -44,16 +44,19 @@ public class TextShow : MonoBehaviour
             if (isPrint)
             {
                 // Shows 8 characters per second at speed 1; after 2.5 s that is 20 characters.
-                // Once the count passes the length, Substring throws and the catch ends printing.
-                uiText.text = words.Substring(0, (int)(perCharSpeed * timer));
+                // Once the count passes the length, the whole text shows and printing ends.
+                uiText.text = words.Substring(0, System.Math.Min((int)(perCharSpeed * timer), words.Length));
+                if ((int)(perCharSpeed * timer) > words.Length)
+                {
+                    printEnd();
+                }
                 //设置字符串当前播放时长                
                 timer += Time.deltaTime * speed;
             }
         }
         catch (System.Exception)
         {
-            // Reached on overrun, and also if words or uiText is null, both ending printing
-            // without showing text.
+            // Reached if words or uiText is null, ending printing without showing text.
             printEnd();
         }
     }
