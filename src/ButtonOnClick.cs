@@ -11,7 +11,7 @@ public class ButtonOnClick : MonoBehaviour
     public GameObject parentGO;
     public GameObject nextGO;
 
-    GameObject success;
+    GameObject prefab;
     GameObject failed;
     GameObject failedTryAgain;
     GameObject successTryAgain;
@@ -20,7 +20,7 @@ public class ButtonOnClick : MonoBehaviour
 
     private void Start()
     {
-        success = Resources.Load("Prefabs/next") as GameObject;        
+        prefab = Resources.Load("Prefabs/next") as GameObject;        
         // SORFCanvas and both try-again children must exist when Start runs, or Find throws here.
         failedTryAgain = GameObject.Find("SORFCanvas").transform.Find("failedTryAgain").gameObject;
         successTryAgain = GameObject.Find("SORFCanvas").transform.Find("successTryAgain").gameObject;
@@ -45,7 +45,7 @@ public class ButtonOnClick : MonoBehaviour
     {        
         // Each call spawns a new "next" prefab under SORFCanvas; TextShow destroys it after
         // printing, matched by its "(Clone)" name.
-        GameObject next = Instantiate(success, GameObject.Find("SORFCanvas").transform);
+        GameObject next = Instantiate(prefab, GameObject.Find("SORFCanvas").transform);
 
         if (parentGO != null)
         {
